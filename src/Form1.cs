@@ -902,7 +902,7 @@ namespace dorrirel
             if (!string.IsNullOrWhiteSpace(txtInstallPath.Text))
                 folderBrowserDialog1.SelectedPath = txtInstallPath.Text;
             else
-                folderBrowserDialog1.SelectedPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), config.programAdi);
+                folderBrowserDialog1.SelectedPath = Path.Combine(Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)), config.programAdi);
 
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
@@ -939,7 +939,7 @@ namespace dorrirel
             this.Text = config.programAdi + " " + messageTitle;
             messageTitle = this.Text;
 
-            string defaultPath = Path.GetPathRoot(Environment.SystemDirectory);
+            string defaultPath = Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
             string defaultInstallPath = Path.Combine(defaultPath, config.programAdi);
             txtInstallPath.Text = defaultInstallPath;
             ShowDriveFreeSpace(defaultInstallPath);

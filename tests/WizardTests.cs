@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace dorrirel.Tests
+{
+    public class WizardTests
+    {
+        private static string NewFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "dorrirel_test_" + Guid.NewGuid().ToString("N"));
+        }
+
+        [Fact]
+        public void Start_LoadsConfigurationInUserLanguage()
+        {
+            string programAdi = Wizard.Config.programAdi;
+            using (Wizard w = new Wizard("en-US"))
+            {
+                Assert.Equal(programAdi + " Setup Wizard", w.Form.Text);
+                Assert.Equal(Path.Combine("/", programAdi), w["txtInstallPath"].Text);
+                Assert.StartsWith("Available free space on the drive: ", w["lblFreeSpace"].Text);
+                Assert.Equal("Install", w["button2"].Text);
+                Assert.Empty(w.Messages);
+            }
+            using (Wizard w = new Wizard("tr-TR"))
+            {
+                Assert.Equal(programAdi + " Kurulum Sihirbazı", w.Form.Text);
+                Assert.Equal("Yazılım, aşağıda belirtilen klasöre kurulacaktır.", w["label2"].Text);
+                Assert.Equal("Göz at", w["button1"].Text);
+                Assert.Equal("Kur", w["button2"].Text);
+                Assert.StartsWith("Sürücüdeki kullanılabilir boş alan: ", w["lblFreeSpace"].Text);
+            }
+        }
+
+        [Fact]
+        public void Start_WithoutConfiguration_ShowsMsg1AndStops()
+        {
+            string configPath = Path.Combine(Wizard.Www, "setupconfig_ttfree.json");
+            File.Move(configPath, configPath + ".off");
+            try
+            {
+                using (Wizard w = new Wizard("en-US"))
+                {
+                    Assert.StartsWith("Configuration file could not be loaded!", w.Messages.Single());
+                    Assert.Equal("Setup Wizard", w.Form.Text);
+                    Assert.True(w.Form.IsDisposed);
+                }
+            }
+            finally
+            {
+                File.Move(configPath + ".off", configPath);
+            }
+        }
+
+        [Fact]
+        public void Browse_OpensAtBoxPathAndTakesChosenFolder()
+        {
+            string start = Path.GetTempPath().TrimEnd('/');
+            string chosen = Directory.CreateDirectory(NewFolder()).FullName;
+            string shown = null;
+            using (Wizard w = new Wizard("en-US"))
+            {
+                w["txtInstallPath"].Text = start;
+                w["lblFreeSpace"].Text = "";
+                FolderBrowserDialog dialog = (FolderBrowserDialog)typeof(Form1).GetField("folderBrowserDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.Form);
+                w.Dialog = f =>
+                {
+                    w.Dialog = null;
+                    shown = dialog.SelectedPath;
+                    dialog.SelectedPath = chosen;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                };
+                ((Button)w["button1"]).PerformClick();
+                Assert.Equal(start, shown);
+                Assert.Equal(chosen, w["txtInstallPath"].Text);
+                Assert.StartsWith("Available free space on the drive: ", w["lblFreeSpace"].Text);
+            }
+            Directory.Delete(chosen);
+        }
+
+        [Fact]
+        public void Install_WithEmptyFolder_ShowsMsg16AndStaysOnFirstPage()
+        {
+            using (Wizard w = new Wizard("en-US"))
+            {
+                w.Install("");
+                Assert.Equal("Invalid folder path: The folder path cannot be empty!", w.Messages.Single());
+                Assert.True(w["button2"].Visible);
+                Assert.False(w["panel2"].Visible);
+            }
+        }
+
+        [Fact]
+        public void Install_ErrorPaths_ShowMsg11AndMsg8()
+        {
+            string configPath = Path.Combine(Wizard.Www, "setupconfig_ttfree.json");
+            string original = File.ReadAllText(configPath);
+            string zipDosya = Wizard.Config.zipDosya64;
+            try
+            {
+                // Sunucuda olmayan paket
+                File.WriteAllText(configPath, original.Replace(zipDosya, "missing.zip"));
+                using (Wizard w = new Wizard("en-US"))
+                {
+                    w.Install(NewFolder());
+                    Assert.StartsWith("An error occurred:", w.Messages.Single());
+                }
+                // setupinfo.json içermeyen paket
+                using (ZipArchive zip = ZipFile.Open(Path.Combine(Wizard.Www, "nosetupinfo.zip"), ZipArchiveMode.Create))
+                    zip.CreateEntry("readme.txt");
+                File.WriteAllText(configPath, original.Replace(zipDosya, "nosetupinfo.zip"));
+                using (Wizard w = new Wizard("en-US"))
+                {
+                    w.Install(NewFolder());
+                    Assert.Equal("Installation info file not found!", w.Messages.Single());
+                }
+            }
+            finally
+            {
+                File.WriteAllText(configPath, original);
+            }
+        }
+
+        [Fact]
+        public void GetPeBitness_TellsPe32FromPe32PlusAndNonPe()
+        {
+            MethodInfo getPeBitness = typeof(Form1).GetMethod("GetPeBitness", BindingFlags.NonPublic | BindingFlags.Static);
+            string exe = typeof(Form1).Assembly.Location;
+            string pe64 = Path.GetTempFileName();
+            byte[] bytes = File.ReadAllBytes(exe);
+            int optionalHeader = BitConverter.ToInt32(bytes, 0x3C) + 24;
+            bytes[optionalHeader] = 0x0B;
+            bytes[optionalHeader + 1] = 0x02;
+            File.WriteAllBytes(pe64, bytes);
+
+            Assert.Equal(32, getPeBitness.Invoke(null, new object[] { exe }));
+            Assert.Equal(64, getPeBitness.Invoke(null, new object[] { pe64 }));
+            Assert.Equal(0, getPeBitness.Invoke(null, new object[] { Path.Combine(Wizard.Www, "setupconfig_ttfree.json") }));
+            File.Delete(pe64);
+        }
+
+        [Fact]
+        public void InstallPathBox_RefusesCharactersInvalidInFolderNames()
+        {
+            MethodInfo onKeyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (Wizard w = new Wizard("en-US"))
+            {
+                foreach (char c in "\\/:*?\"<>|a")
+                {
+                    KeyPressEventArgs e = new KeyPressEventArgs(c);
+                    onKeyPress.Invoke(w["txtInstallPath"], new object[] { e });
+                    Assert.Equal(c != 'a', e.Handled);
+                }
+            }
+        }
+
+        [Fact]
+        public void GetLocalDBPath_EmptyVersionThrowsMsg15_UnknownVersionGivesNull()
+        {
+            using (Wizard w = new Wizard("en-US"))
+            {
+                Assert.Equal("The version parameter cannot be empty!", Assert.Throws<ArgumentException>(() => w.Form.GetLocalDBPath("")).Message);
+                Assert.Null(w.Form.GetLocalDBPath("999"));
+            }
+        }
+    }
+}
