@@ -58,16 +58,28 @@ namespace dorrirel.Tests
         }
 
         [Fact]
-        public void Browse_OpensAtBoxPathAndTakesChosenFolder()
+        public void Browse_OpensAtBoxPathOrDefaultAndTakesChosenFolder()
         {
             string start = Path.GetTempPath().TrimEnd('/');
             string chosen = Directory.CreateDirectory(NewFolder()).FullName;
             string shown = null;
             using (Wizard w = new Wizard("en-US"))
             {
+                FolderBrowserDialog dialog = (FolderBrowserDialog)typeof(Form1).GetField("folderBrowserDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.Form);
+                // Kutu boşken kökteki programAdi klasöründe açılır; iptal kutuyu değiştirmez.
+                w["txtInstallPath"].Text = "";
+                w.Dialog = f =>
+                {
+                    w.Dialog = null;
+                    shown = dialog.SelectedPath;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                };
+                ((Button)w["button1"]).PerformClick();
+                Assert.Equal(Path.Combine("/", Wizard.Config.programAdi), shown);
+                Assert.Equal("", w["txtInstallPath"].Text);
+
                 w["txtInstallPath"].Text = start;
                 w["lblFreeSpace"].Text = "";
-                FolderBrowserDialog dialog = (FolderBrowserDialog)typeof(Form1).GetField("folderBrowserDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.Form);
                 w.Dialog = f =>
                 {
                     w.Dialog = null;
