@@ -13,7 +13,7 @@ namespace dorrirel.Tests
     /// </summary>
     public class InstallRun
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "dorrirel_install_" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder = Wizard.NewFolder();
         public readonly Form1.RemoteConfig Config = Wizard.Config;
         public readonly List<string> Messages;
         public readonly string ClosingMessage;

@@ -54,6 +54,14 @@ namespace dorrirel.Tests
             get { return JsonConvert.DeserializeObject<Form1.RemoteConfig>(File.ReadAllText(Path.Combine(Www, "setupconfig_ttfree.json"))); }
         }
 
+        /// <summary>
+        /// Henüz olmayan, benzersiz bir geçici klasör yolu.
+        /// </summary>
+        public static string NewFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "dorrirel_test_" + Guid.NewGuid().ToString("N"));
+        }
+
         public Control this[string name]
         {
             get { return Form.Controls.Find(name, true)[0]; }

@@ -10,11 +10,6 @@ namespace dorrirel.Tests
 {
     public class WizardTests
     {
-        private static string NewFolder()
-        {
-            return Path.Combine(Path.GetTempPath(), "dorrirel_test_" + Guid.NewGuid().ToString("N"));
-        }
-
         [Fact]
         public void Start_LoadsConfigurationInUserLanguage()
         {
@@ -61,7 +56,7 @@ namespace dorrirel.Tests
         public void Browse_OpensAtBoxPathOrDefaultAndTakesChosenFolder()
         {
             string start = Path.GetTempPath().TrimEnd('/');
-            string chosen = Directory.CreateDirectory(NewFolder()).FullName;
+            string chosen = Directory.CreateDirectory(Wizard.NewFolder()).FullName;
             string shown = null;
             using (Wizard w = new Wizard("en-US"))
             {
@@ -119,7 +114,7 @@ namespace dorrirel.Tests
                 File.WriteAllText(configPath, original.Replace(zipDosya, "missing.zip"));
                 using (Wizard w = new Wizard("en-US"))
                 {
-                    w.Install(NewFolder());
+                    w.Install(Wizard.NewFolder());
                     Assert.StartsWith("An error occurred:", w.Messages.Single());
                 }
                 // setupinfo.json içermeyen paket
@@ -128,7 +123,7 @@ namespace dorrirel.Tests
                 File.WriteAllText(configPath, original.Replace(zipDosya, "nosetupinfo.zip"));
                 using (Wizard w = new Wizard("en-US"))
                 {
-                    w.Install(NewFolder());
+                    w.Install(Wizard.NewFolder());
                     Assert.Equal("Installation info file not found!", w.Messages.Single());
                 }
             }
