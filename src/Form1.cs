@@ -400,12 +400,14 @@ namespace dorrirel
                     WindowStyle = ProcessWindowStyle.Hidden
                 };
 
-                Process p = Process.Start(psi);
-                if (p == null)
-                    return false;
+                using (Process p = Process.Start(psi))
+                {
+                    if (p == null)
+                        return false;
 
-                p.WaitForExit();
-                return (p.ExitCode == 0);
+                    p.WaitForExit();
+                    return (p.ExitCode == 0);
+                }
             }
             catch (System.ComponentModel.Win32Exception wex)
             {
@@ -645,6 +647,7 @@ namespace dorrirel
                 }
 
                 // Dosyaları geçici klasöre aç.
+                bool kurulumHatasi = false;
                 try
                 {
                     C1ZipFile zip = new C1ZipFile();
@@ -655,7 +658,10 @@ namespace dorrirel
 
                     foreach (C1ZipEntry entry in zip.Entries)
                     {
-                        string dosyaYolu = Path.Combine(tempFolder, entry.FileName);
+                        string dosyaYolu = Path.GetFullPath(Path.Combine(tempFolder, entry.FileName));
+                        // Geçici klasörün dışına çıkan (../ ile ya da tam yolla) girdi açılmaz.
+                        if (!dosyaYolu.StartsWith(Path.GetFullPath(tempFolder) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                            throw new IOException(entry.FileName);
                         string oDizin = Path.GetDirectoryName(dosyaYolu);
                         if (!Directory.Exists(oDizin))
                             Directory.CreateDirectory(oDizin);
@@ -667,6 +673,7 @@ namespace dorrirel
                     if (!File.Exists(setupInfoPath))
                     {
                         MessageBox.Show(msg8, messageTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        Application.Exit();
                         return;
                     }
                     string setupInfoJson = File.ReadAllText(setupInfoPath, Encoding.UTF8);
@@ -740,13 +747,16 @@ namespace dorrirel
                 catch (Exception ex)
                 {
                     MessageBox.Show(msg11 + "\n" + ex.Message, messageTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    kurulumHatasi = true;
                     Application.Exit();
                 }
 
-                SaveRemoteConfig(config, Path.Combine(txtInstallPath.Text, "setupconfig.json"));
+                // Dosyalar açılamadıysa yalnızca durdurulan servisler tekrar başlatılır.
+                if (!kurulumHatasi)
+                    SaveRemoteConfig(config, Path.Combine(txtInstallPath.Text, "setupconfig.json"));
 
                 // LocalDB kurulumu (varsa)
-                if (!string.IsNullOrEmpty(config.sqllocaldbKur) && config.sqllocaldbKur.Equals("evet", StringComparison.OrdinalIgnoreCase))
+                if (!kurulumHatasi && !string.IsNullOrEmpty(config.sqllocaldbKur) && config.sqllocaldbKur.Equals("evet", StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {
@@ -831,7 +841,7 @@ namespace dorrirel
                 }
 
                 // Seçili dil için dil dosyasını hedef klasöre kopyalama.
-                if (!string.IsNullOrEmpty(config.dilKopyala))
+                if (!kurulumHatasi && !string.IsNullOrEmpty(config.dilKopyala))
                 {
                     try
                     {
@@ -861,7 +871,7 @@ namespace dorrirel
                 }
 
                 // Uygulamayı HKLM altında uninstall listesine ekleme
-                if (!string.IsNullOrEmpty(config.uninstall) && config.uninstall.Equals("evet", StringComparison.OrdinalIgnoreCase))
+                if (!kurulumHatasi && !string.IsNullOrEmpty(config.uninstall) && config.uninstall.Equals("evet", StringComparison.OrdinalIgnoreCase))
                 {
                     string uninstallFolder = Path.Combine(txtInstallPath.Text, "uninstall.exe");
 
@@ -969,7 +979,7 @@ namespace dorrirel
 
         private void txtInstallPath_KeyPress(object sender, KeyPressEventArgs e)
         {
-            char[] invalidChars = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
+            char[] invalidChars = new char[] { '/', '*', '?', '"', '<', '>', '|' };
             if (invalidChars.Contains(e.KeyChar))
             {
                 e.Handled = true;

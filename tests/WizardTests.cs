@@ -126,6 +126,21 @@ namespace dorrirel.Tests
                     w.Install(Wizard.NewFolder());
                     Assert.Equal("Installation info file not found!", w.Messages.Single());
                 }
+                // Geçici klasörün dışına çıkan girdi: açılmaz, kurulum adımları atlanır, servisler yine başlar
+                string disari = Path.GetFileName(Wizard.NewFolder());
+                using (ZipArchive zip = ZipFile.Open(Path.Combine(Wizard.Www, "escape.zip"), ZipArchiveMode.Create))
+                    zip.CreateEntry("../" + disari);
+                File.WriteAllText(configPath, original.Replace(zipDosya, "escape.zip"));
+                File.WriteAllText(Wizard.Log, "");
+                string folder = Wizard.NewFolder();
+                using (Wizard w = new Wizard("en-US"))
+                {
+                    w.Install(folder);
+                    Assert.Equal("An error occurred:\n../" + disari, w.Messages.Single());
+                }
+                Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), disari)));
+                Assert.False(File.Exists(Path.Combine(folder, "setupconfig.json")));
+                Assert.Equal(new[] { "sc.exe stop SampleSvc1", "sc.exe stop SampleSvc2", "sc.exe start SampleSvc1", "sc.exe start SampleSvc2" }, File.ReadAllLines(Wizard.Log));
             }
             finally
             {
@@ -152,16 +167,16 @@ namespace dorrirel.Tests
         }
 
         [Fact]
-        public void InstallPathBox_RefusesCharactersInvalidInFolderNames()
+        public void InstallPathBox_RefusesInvalidCharactersButTakesBackslashAndColon()
         {
             MethodInfo onKeyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
             using (Wizard w = new Wizard("en-US"))
             {
-                foreach (char c in "\\/:*?\"<>|a")
+                foreach (char c in "/*?\"<>|\\:a")
                 {
                     KeyPressEventArgs e = new KeyPressEventArgs(c);
                     onKeyPress.Invoke(w["txtInstallPath"], new object[] { e });
-                    Assert.Equal(c != 'a', e.Handled);
+                    Assert.Equal("/*?\"<>|".IndexOf(c) >= 0, e.Handled);
                 }
             }
         }
