@@ -656,11 +656,12 @@ namespace dorrirel
                     else
                         zip.Open(Path.Combine(tempFolder, config.zipDosya32));
 
+                    // Geçici klasörün dışına çıkan (../ ile ya da tam yolla) girdi açılmaz.
+                    string tempKlasoru = Path.GetFullPath(tempFolder) + Path.DirectorySeparatorChar;
                     foreach (C1ZipEntry entry in zip.Entries)
                     {
                         string dosyaYolu = Path.GetFullPath(Path.Combine(tempFolder, entry.FileName));
-                        // Geçici klasörün dışına çıkan (../ ile ya da tam yolla) girdi açılmaz.
-                        if (!dosyaYolu.StartsWith(Path.GetFullPath(tempFolder) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                        if (!dosyaYolu.StartsWith(tempKlasoru, StringComparison.OrdinalIgnoreCase))
                             throw new IOException(entry.FileName);
                         string oDizin = Path.GetDirectoryName(dosyaYolu);
                         if (!Directory.Exists(oDizin))
