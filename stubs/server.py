@@ -10,10 +10,14 @@ root, portfile = sys.argv[1], sys.argv[2]
 
 
 class Handler(http.server.SimpleHTTPRequestHandler):
+    def do_GET(self):
+        if urllib.parse.urlsplit(self.path).path.startswith("/tt/sd/"):
+            super().do_GET()
+        else:
+            self.send_error(404)
+
     def translate_path(self, path):
         path = urllib.parse.unquote(urllib.parse.urlsplit(path).path)
-        if not path.startswith("/tt/sd/"):
-            return os.path.join(root, "\0")
         return os.path.join(root, path[len("/tt/sd/"):])
 
 
