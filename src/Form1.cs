@@ -428,9 +428,6 @@ namespace dorrirel
         /// </summary>
         private static string GetSystemDestinationPath(string fileName)
         {
-            bool is64BitOS = Environment.Is64BitOperatingSystem;
-            string tempPath = Path.Combine(Path.GetTempPath(), fileName);
-
             return null;
         }
 
