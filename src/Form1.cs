@@ -869,14 +869,14 @@ namespace dorrirel
                 // Uygulamayı HKLM altında uninstall listesine ekleme
                 if (!kurulumHatasi && !string.IsNullOrEmpty(config.uninstall) && config.uninstall.Equals("evet", StringComparison.OrdinalIgnoreCase))
                 {
-                    string uninstallFolder = Path.Combine(txtInstallPath.Text, "uninstall.exe");
+                    string uninstallExePath = Path.Combine(txtInstallPath.Text, "uninstall.exe");
 
                     RegistryKey uninstallKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + config.programAdi);
                     uninstallKey.SetValue("DisplayName", config.programAdi);
                     uninstallKey.SetValue("Publisher", "Example Vendor");
                     uninstallKey.SetValue("InstallLocation", txtInstallPath.Text);
-                    uninstallKey.SetValue("UninstallString", "\"" + uninstallFolder + "\"");
-                    uninstallKey.SetValue("DisplayIcon", uninstallFolder);
+                    uninstallKey.SetValue("UninstallString", "\"" + uninstallExePath + "\"");
+                    uninstallKey.SetValue("DisplayIcon", uninstallExePath);
                     uninstallKey.Close();
                 }
             }
