@@ -10,11 +10,11 @@ root, portfile = sys.argv[1], sys.argv[2]
 
 
 class Handler(http.server.SimpleHTTPRequestHandler):
-    def do_GET(self):
+    def send_head(self):
         if urllib.parse.urlsplit(self.path).path.startswith("/tt/sd/"):
-            super().do_GET()
-        else:
-            self.send_error(404)
+            return super().send_head()
+        self.send_error(404)
+        return None
 
     def translate_path(self, path):
         path = urllib.parse.unquote(urllib.parse.urlsplit(path).path)
